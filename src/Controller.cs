@@ -327,8 +327,8 @@ public class Controller : MonoBehaviour
 			// same tick.
 			if(followHead == snake[0])
 			{
-				Vector2 tail0 = snake[0];
-				board[(int)tail0.x, (int)tail0.y].GetComponent<Square>().Reset();
+				Vector2 tail = snake[0];
+				board[(int)tail.x, (int)tail.y].GetComponent<Square>().Reset();
 				snake.RemoveAt(0);
 
 				Fill(nextSquare);
@@ -337,8 +337,8 @@ public class Controller : MonoBehaviour
 			{
 				// Tail is removed before GameOver adds the collision cell, so the body length
 				// stays consistent.
-				Vector2 tail1 = snake[0];
-				board[(int)tail1.x, (int)tail1.y].GetComponent<Square>().Reset();
+				Vector2 tail = snake[0];
+				board[(int)tail.x, (int)tail.y].GetComponent<Square>().Reset();
 				snake.RemoveAt(0);
 
 				GameOver(nextSquare);
@@ -347,8 +347,8 @@ public class Controller : MonoBehaviour
 		else if (nextState == Square.EMPTY)
 		{
 			// A plain move drops the tail first, then adds the new head.
-			Vector2 tail2 = snake[0];
-			board[(int)tail2.x, (int)tail2.y].GetComponent<Square>().Reset();
+			Vector2 tail = snake[0];
+			board[(int)tail.x, (int)tail.y].GetComponent<Square>().Reset();
 			snake.RemoveAt(0);
 
 			Fill (nextSquare);
